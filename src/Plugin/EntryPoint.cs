@@ -70,9 +70,9 @@ namespace Plugin
       item.DefaultTags.Add("TerminalId", currentTerminal.Id.ToString());
       item.DefaultTags.Add("TerminalName", currentTerminal.Name);
 
-      var currentRestaraunt = PluginContext.Operations.GetHostRestaurant();
-      item.DefaultTags.Add("RestaurantName", currentRestaraunt.Name);
-      item.DefaultTags.Add("DepartmentCode", currentRestaraunt.DepartmentCode);
+      var currentRestaurant = PluginContext.Operations.GetHostRestaurant();
+      item.DefaultTags.Add("RestaurantName", currentRestaurant.Name);
+      item.DefaultTags.Add("DepartmentCode", currentRestaurant.DepartmentCode);
     }
 
     public void Dispose()
