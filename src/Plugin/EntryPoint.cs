@@ -23,7 +23,7 @@ namespace Plugin
         InitializeComponents();
         ViewSession.Initialize();
         Ixtano.Main.Run(subscriptions);
-        Log.Warning("Start project:{ProjectName}, version:{ReleaseVersion}, env:{ReleaseType}", "iiko-ixtano", "0.5", "dev");
+        Log.Warning("Start project:{ProjectName}, version:{ReleaseVersion}, env:{ReleaseType}", Consts.ProjectName, Consts.ReleaseVersion, Consts.ReleaseType);
       }
       catch (Exception e)
       {
@@ -40,24 +40,24 @@ namespace Plugin
     private static void InitializeLogger()
     {
       Log.Logger = new LoggerConfiguration()
-        .Enrich.WithProperty("ProjectName", "iiko-ixtano")
-        .Enrich.WithProperty("SourceName", "plugin")
-        .Enrich.WithProperty("ReleaseVersion", "0.5")
-        .Enrich.WithProperty("ReleaseType", "dev")
+        .Enrich.WithProperty("ProjectName", Consts.ProjectName)
+        .Enrich.WithProperty("SourceName", Consts.SourceName)
+        .Enrich.WithProperty("ReleaseVersion", Consts.ReleaseVersion)
+        .Enrich.WithProperty("ReleaseType", Consts.ReleaseType)
         .WriteTo.Sentry(item =>
         {
           item.Dsn = "https://SENTRY_PUBLIC_KEY@sentry.example/0";
           item.SendDefaultPii = true;
           item.StackTraceMode = Sentry.StackTraceMode.Enhanced;
           item.MaxBreadcrumbs = 300;
-          item.Environment = "dev";
-          item.Release = "0.5";
+          item.Environment = Consts.ReleaseType;
+          item.Release = Consts.ReleaseVersion;
           item.MinimumBreadcrumbLevel = Serilog.Events.LogEventLevel.Information;
           item.MinimumEventLevel = Serilog.Events.LogEventLevel.Warning;
-          item.DefaultTags.Add("ProjectName", "iiko-ixtano");
-          item.DefaultTags.Add("SourceName", "plugin");
-          item.DefaultTags.Add("ReleaseVersion", "0.5");
-          item.DefaultTags.Add("ReleaseType", "dev");
+          item.DefaultTags.Add("ProjectName", Consts.ProjectName);
+          item.DefaultTags.Add("SourceName", Consts.SourceName);
+          item.DefaultTags.Add("ReleaseVersion", Consts.ReleaseVersion);
+          item.DefaultTags.Add("ReleaseType", Consts.ReleaseType);
           AddIikoTags(item);
         })
         .WriteTo.IikoSink()
